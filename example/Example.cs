@@ -133,7 +133,7 @@ public static class Example
         player.BloodSpawn = bloodSpawn;
         player.Blood = true;
         skin.AddComponent<Rigidbody2D>().drag = 1;
-        skin.AddComponent<PolygonCollider2D>().radius = 0.4f;
+        skin.AddComponent<PolygonCollider2D>().radius = 0.6f;
         var move = skin.AddComponent<Move>();
         move.speed = 0.3f;
         move.Head = Obj("Head", skin, 0, 0.6f);
@@ -141,7 +141,7 @@ public static class Example
         move.HeadInvul = Art("invulnerable head");
         Obj("Boost2x", skin, active: false).AddComponent<BoostSprite>();
         Obj("Boost4x", skin, active: false).AddComponent<BoostSprite>();
-        foreach (var (limb, x, y, breakForce) in new[] { ("ArmL", -0.5f, 0.2f, 9f), ("ArmR", 0.5f, 0.2f, 9f), ("LegL", -0.25f, -0.6f, 12f), ("LegR", 0.25f, -0.6f, 12f) })
+        foreach (var (limb, x, y, breakForce) in new[] { ("ArmL", -0.45f, 0.1f, 9f), ("ArmR", 0.45f, 0.1f, 9f), ("LegL", -0.2f, -0.45f, 12f), ("LegR", 0.2f, -0.45f, 12f) })
         {
             var part = Obj(limb, skin, x, y);
             part.AddComponent<Collision>();
@@ -258,13 +258,13 @@ public static class Example
         ads.AddComponent<ADS>();
         var objects = Obj("Objects");
         objects.AddComponent<Objects>().Obstacle = new List<GameObject>();
-        var camera = Obj("Camera");
+        var camera = Obj("Camera", y: -9);
         camera.AddComponent<Camera>().orthographicSize = 5;
         camera.AddComponent<CameraMove>();
 
         var obstacle3 = Obj("obstacle3");
-        Obstacle("obstacle3", 80, 0.8f, obstacle3);
-        var obstacles = new[] { Obstacle("Obstacle 2", 100, 0.5f), Obstacle("Saw", 150, 0.5f), obstacle3, Obstacle("obstacle4", 60, 0.5f) };
+        Obstacle("obstacle3", 20, 0.8f, obstacle3);
+        var obstacles = new[] { Obstacle("Obstacle 2", 20, 0.5f), Obstacle("Saw", 30, 0.5f), obstacle3, Obstacle("obstacle4", 15, 0.5f) };
         var first = Segment(obstacles);
         var background = Obj("Background").AddComponent<RendererExtensions>();
         background.BackGround = Segment(obstacles);

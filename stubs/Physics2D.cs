@@ -74,6 +74,7 @@ namespace UnityEngine
                     b.transform.position += (Vector3)(b.velocity * dt);
                 }
             var colliders = live.OfType<Collider2D>().ToArray();
+            var before = live.OfType<Rigidbody2D>().ToDictionary(b => b, b => b.velocity);
             foreach (var c in colliders)
             {
                 var body = c.body;
@@ -95,7 +96,8 @@ namespace UnityEngine
                     float into = rb.velocity.x * normal.x + rb.velocity.y * normal.y;
                     bool enter = touching.Add((c, o));
                     var joint = body.GetComponent<HingeJoint2D>();
-                    if (enter && joint && -into > joint.breakForce) Object.Destroy(joint);
+                    float impact = -(before[rb].x * normal.x + before[rb].y * normal.y);
+                    if (enter && joint && impact > joint.breakForce) Object.Destroy(joint);
                     if (dist < r)
                     {
                         root.position += (Vector3)(normal * (r - dist));
