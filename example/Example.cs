@@ -42,21 +42,22 @@ public static class Example
     static void Tap(string objectName, string method, string argument)
     {
         var target = Find(objectName);
-        if (target == null)
-        {
-            Console.WriteLine("no active object " + objectName);
-            return;
-        }
-        var call = Components(target)
+        var call = target == null ? default : Components(target)
             .SelectMany(c => c.GetType().GetMethods().Select(m => (c, m)))
             .FirstOrDefault(x => x.m.Name == method && x.m.GetParameters().Length == (argument == null ? 0 : 1));
+        var type = call.m?.GetParameters().FirstOrDefault()?.ParameterType;
+        var given = type == null || type == typeof(int) ? target : Find(argument);
+        if (target == null || given == null)
+        {
+            Console.WriteLine("no active object " + (target == null ? objectName : argument));
+            return;
+        }
         if (call.m == null)
         {
             Console.WriteLine(objectName + " has no method " + method + (argument == null ? "()" : "(argument)"));
             return;
         }
-        var type = call.m.GetParameters().FirstOrDefault()?.ParameterType;
-        object value = type == null ? null : type == typeof(int) ? int.Parse(argument) : Components(Find(argument)).FirstOrDefault(type.IsInstanceOfType);
+        object value = type == null ? null : type == typeof(int) ? int.Parse(argument) : Components(given).FirstOrDefault(type.IsInstanceOfType);
         call.m.Invoke(call.c, type == null ? null : new[] { value });
         Engine.Run(1 / 60f);
     }
