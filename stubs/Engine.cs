@@ -63,9 +63,9 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            o.destroyed = true;
             if (o is Component c)
             {
+                c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
             }
