@@ -63,6 +63,8 @@ namespace UnityEngine
     {
         static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
+        static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+
         internal static void Step()
         {
             float dt = Time.deltaTime;
@@ -79,6 +81,9 @@ namespace UnityEngine
             {
                 var body = c.body;
                 if (body == null) continue;
+                var root = c.transform;
+                while (root.parent != null) root = root.parent;
+                var rb = root.GetComponent<Rigidbody2D>();
                 foreach (var o in colliders)
                 {
                     if (o.isTrigger || o.body != null) continue;
@@ -89,15 +94,11 @@ namespace UnityEngine
                         touching.Remove((c, o));
                         continue;
                     }
-                    var root = c.transform;
-                    while (root.parent != null) root = root.parent;
-                    var rb = root.GetComponent<Rigidbody2D>();
                     var normal = dist > 0 ? d * (1 / dist) : new Vector2(0, 1);
-                    float into = rb.velocity.x * normal.x + rb.velocity.y * normal.y;
+                    float into = Dot(rb.velocity, normal);
                     bool enter = touching.Add((c, o));
                     var joint = body.GetComponent<HingeJoint2D>();
-                    float impact = -(before[rb].x * normal.x + before[rb].y * normal.y);
-                    if (enter && joint && impact > joint.breakForce) Object.Destroy(joint);
+                    if (enter && joint && -Dot(before[rb], normal) > joint.breakForce) Object.Destroy(joint);
                     if (dist < r)
                     {
                         root.position += (Vector3)(normal * (r - dist));
