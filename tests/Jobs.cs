@@ -141,11 +141,7 @@ public class Jobs : Play
         Game.main.TapStart();
         Engine.Run(1);
         player._health = 50;
-        foreach (var skill in new[] { 0, 1, 3, 4 })
-        {
-            menu.UpGradesTap();
-            menu.SkillTap(skill);
-        }
+        foreach (var skill in new[] { 0, 1, 3, 4 }) UseSkill(skill);
         menu.Boost2xObj.transform.rotation = Quaternion.Euler(0, 0, 30);
         Engine.Run(0.1f);
         Assert.Equal(1, Time.timeScale);

@@ -36,6 +36,13 @@ public abstract class Play
         return Objects.main.Obstacle[0];
     }
 
+    // Opens the upgrades panel and taps the skill, as a player does in play.
+    protected static void UseSkill(int skill)
+    {
+        menu.UpGradesTap();
+        menu.SkillTap(skill);
+    }
+
     protected static void Restart()
     {
         menu.Restart();

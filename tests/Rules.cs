@@ -36,8 +36,7 @@ public class Rules : Play
     public void ASkillWithNoneInStockDoesNothing()
     {
         Game.main.TapStart();
-        menu.UpGradesTap();
-        menu.SkillTap(5);
+        UseSkill(5);
         Assert.Equal("0", menu.Skills[5].text);
         Assert.False(player.boost);
         Assert.Equal(0, Time.timeScale);
@@ -50,11 +49,7 @@ public class Rules : Play
         PlayerPrefs.SetInt("money4x", 1);
         Restart();
         Game.main.TapStart();
-        foreach (var skill in new[] { 1, 2 })
-        {
-            menu.UpGradesTap();
-            menu.SkillTap(skill);
-        }
+        foreach (var skill in new[] { 1, 2 }) UseSkill(skill);
         Assert.Equal(2, player.moneyFactor);
         Assert.False(menu.FactorsMoney[1].activeSelf);
     }
@@ -69,8 +64,7 @@ public class Rules : Play
         Game.main.TapStart();
         var obstacle = FirstObstacle().GetComponent<PolygonCollider2D>();
         Assert.False(obstacle.isTrigger);
-        menu.UpGradesTap();
-        menu.SkillTap(skill);
+        UseSkill(skill);
         Frame();
         Assert.True(obstacle.isTrigger);
     }
