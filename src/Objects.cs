@@ -19,21 +19,19 @@ public class Objects : MonoBehaviour
 
     void Update()
     {
-        if(pl.GetComponent<Player>().boost || pl.GetComponent<Player>().invul)
+        bool trigger = pl.GetComponent<Player>().boost || pl.GetComponent<Player>().invul;
+        for (int i = 0; i < Obstacle.Count; i++)
         {
-            for (int i = 0; i < Obstacle.Count; i++)
+            if(Obstacle[i]!=null)
+            if (Obstacle[i].GetComponent<PolygonCollider2D>())
             {
-                if(Obstacle[i]!=null)
-                if (Obstacle[i].GetComponent<PolygonCollider2D>())
+                Obstacle[i].GetComponent<PolygonCollider2D>().isTrigger = trigger;
+            }
+            else
+            {
+                foreach (var item in Obstacle[i].transform.GetComponentsInChildren<PolygonCollider2D>())
                 {
-                    Obstacle[i].GetComponent<PolygonCollider2D>().isTrigger = true;
-                }
-                else
-                {
-                    foreach (var item in Obstacle[i].transform.GetComponentsInChildren<PolygonCollider2D>())
-                    {
-                        item.isTrigger = true;
-                    }
+                    item.isTrigger = trigger;
                 }
             }
         }

@@ -82,7 +82,7 @@ public class Player : MonoBehaviour
                 _health -= Time.deltaTime * 10;
             }
 
-            money += (int)(Time.deltaTime * (score - lastscore) * moneyFactor * 170);
+            money += (score - lastscore) * moneyFactor * 2;
 
             Score.text = Convert.ToString(score);
             Money.text = Convert.ToString(money);

@@ -141,12 +141,14 @@ public class Jobs : Play
         Game.main.TapStart();
         Engine.Run(1);
         player._health = 50;
+        var (score, money) = (player.score, player.money);
         foreach (var skill in new[] { 0, 1, 3, 4 }) UseSkill(skill);
         menu.Boost2xObj.transform.rotation = Quaternion.Euler(0, 0, 30);
         Engine.Run(0.1f);
         Assert.Equal(1, Time.timeScale);
         Assert.InRange(player._health, 70, 71);
         Assert.Equal(2, player.moneyFactor);
+        Assert.Equal(2 * 2 * (player.score - score), player.money - money);
         Assert.True(menu.FactorsMoney[0].activeSelf);
         Assert.Equal("invulnerable head", player.GetComponent<Move>().Head.GetComponent<SpriteRenderer>().sprite.name);
         Assert.True(menu.Boost2xObj.activeSelf);

@@ -57,7 +57,7 @@ public class Rules : Play
     [Theory]
     [InlineData(3)]
     [InlineData(4)]
-    public void ObstaclesAreSolidUntilInvulnerabilityOrABoostStarts(int skill)
+    public void ObstaclesLetTheBodyPassOnlyWhileInvulnerabilityOrABoostLasts(int skill)
     {
         PlayerPrefs.SetInt(skill == 3 ? "invul" : "boost2x", 1);
         Restart();
@@ -67,6 +67,9 @@ public class Rules : Play
         UseSkill(skill);
         Frame();
         Assert.True(obstacle.isTrigger);
+        Freeze(player);
+        Engine.Run(5.5f);
+        Assert.False(obstacle.isTrigger);
     }
 
     [Fact]
