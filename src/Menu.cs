@@ -180,9 +180,7 @@ public class Menu : MonoBehaviour
             {
                 sol.PlusHealth++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 300;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 300);
             }
         }
         if (i == 1)
@@ -191,9 +189,7 @@ public class Menu : MonoBehaviour
             {
                 sol.money2x++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 100;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 100);
             }
         }
         if (i == 2)
@@ -202,9 +198,7 @@ public class Menu : MonoBehaviour
             {
                 sol.money4x++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 200;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 200);
             }
         }
         if (i == 3)
@@ -213,9 +207,7 @@ public class Menu : MonoBehaviour
             {
                 sol.invul++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 350;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 350);
             }
         }
         if (i == 4)
@@ -224,9 +216,7 @@ public class Menu : MonoBehaviour
             {
                 sol.boost2x++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 250;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 250);
             }
         }
         if (i == 5)
@@ -235,9 +225,7 @@ public class Menu : MonoBehaviour
             {
                 sol.boost4x++;
                 ItemShop[i].text = Convert.ToString(Convert.ToInt32(Skills[i].text) + 1);
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 350;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 350);
             }
         }
         sol.Save();
@@ -254,9 +242,7 @@ public class Menu : MonoBehaviour
                 sol.AddHealth += 20;
                 int t = sol.AddHealth / 20;
                 UpgradeBarObj[i].sprite = UpgradeBar[t-1];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 500;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 500);
             }
         }
         if (i == 1)
@@ -266,9 +252,7 @@ public class Menu : MonoBehaviour
                 sol.TimeBoostMoney2x += 2;
                 int t = (int)(sol.TimeBoostMoney2x -5) / 2;
                 UpgradeBarObj[i].sprite = UpgradeBar[t];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 300;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 300);
             }
         }
         if (i == 2)
@@ -278,9 +262,7 @@ public class Menu : MonoBehaviour
                 sol.TimeBoostMoney4x += 2;
                 int t = (int)(sol.TimeBoostMoney4x - 5) / 2;
                 UpgradeBarObj[i].sprite = UpgradeBar[t];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 400;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 400);
             }
         }
         if (i == 3)
@@ -290,9 +272,7 @@ public class Menu : MonoBehaviour
                 sol.InvulTimer += 2;
                 int t = (int)(sol.InvulTimer - 5) / 2;
                 UpgradeBarObj[i].sprite = UpgradeBar[t];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 600;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 600);
             }
         }
         if (i == 4)
@@ -302,9 +282,7 @@ public class Menu : MonoBehaviour
                 sol.TimeBoost2x += 2;
                 int t = (int)(sol.TimeBoost2x - 5) / 2;
                 UpgradeBarObj[i].sprite = UpgradeBar[t];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 500;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 500);
             }
         }
         if (i == 5)
@@ -314,9 +292,7 @@ public class Menu : MonoBehaviour
                 sol.TimeBoost4x += 2;
                 int t = (int)(sol.TimeBoost4x - 5) / 2;
                 UpgradeBarObj[i].sprite = UpgradeBar[t];
-                int money = PlayerPrefs.GetInt("Money");
-                int moneyShop = money - 700;
-                PlayerPrefs.SetInt("Money", moneyShop);
+                PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - 700);
             }
         }
         sol.Save();

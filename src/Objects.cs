@@ -19,7 +19,7 @@ public class Objects : MonoBehaviour
 
     void Update()
     {
-        bool trigger = pl.GetComponent<Player>().boost || pl.GetComponent<Player>().invul;
+        bool trigger = pl.boost || pl.invul;
         for (int i = 0; i < Obstacle.Count; i++)
         {
             if(Obstacle[i]!=null)

@@ -98,8 +98,7 @@ public class Player : MonoBehaviour
         Camera.enabled = false;
         playerMove.move = false;
 
-        int money = Convert.ToInt32(Money.text) + PlayerPrefs.GetInt("Money");
-        PlayerPrefs.SetInt("Money",money);
+        PlayerPrefs.SetInt("Money", Convert.ToInt32(Money.text) + PlayerPrefs.GetInt("Money"));
 
         if (PlayerPrefs.GetInt("BestScore") < Convert.ToInt32(Score.text))
         {

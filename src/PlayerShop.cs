@@ -37,9 +37,7 @@ public class PlayerShop : MonoBehaviour
         SoundManager.main.Tap();
         if (PlayerPrefs.GetInt("Money") >= pricePlayer)
         {
-            int needMoney = PlayerPrefs.GetInt("Money");
-            needMoney -= pricePlayer;
-            PlayerPrefs.SetInt("Money", needMoney);
+            PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") - pricePlayer);
             bought = true;
             PlayerPrefs.SetInt("idPlayer" + idPlayer.ToString(), 1);
             setChange();
