@@ -2,8 +2,8 @@ using UnityEngine;
 public class Collision : MonoBehaviour {
     Player pl;
     HingeJoint2D hj;
-    bool brake;
-    int f;
+    bool broken;
+    int bloodCount;
 	// Use this for initialization
 	void Start () {
         pl = FindObjectOfType<Player>();
@@ -16,7 +16,7 @@ public class Collision : MonoBehaviour {
 
     private void OnCollisionStay2D(Collision2D coll)
     {
-        if (coll.gameObject.tag == "Obstacle"&&!brake)
+        if (coll.gameObject.tag == "Obstacle"&&!broken)
         {
             pl._health -= Time.deltaTime * coll.gameObject.GetComponent<Obstacle>().damage;
         }
@@ -24,25 +24,25 @@ public class Collision : MonoBehaviour {
 
     void OnCollisionEnter2D(Collision2D coll)
     {
-        if (coll.gameObject.tag == "Obstacle" && pl.Blood&&!brake)
+        if (coll.gameObject.tag == "Obstacle" && pl.Blood&&!broken)
         {
             checkCollision(coll);
                 foreach (var contact in coll.contacts)
                 {
                     
-                    if (f < 1)
+                    if (bloodCount < 1)
                     {
                         Vector2 point = contact.point;
-                        GameObject gm = Instantiate(pl.BloodSpawn, new Vector3(point.x, point.y, 0), Quaternion.identity);
-                        gm.transform.parent = transform;
-                        f++;
+                        GameObject spawner = Instantiate(pl.BloodSpawn, new Vector3(point.x, point.y, 0), Quaternion.identity);
+                        spawner.transform.parent = transform;
+                        bloodCount++;
                     }
                 }
 		        
         
                 
 			
-			f = 0;
+			bloodCount = 0;
         }
        
       
@@ -51,12 +51,12 @@ public class Collision : MonoBehaviour {
 
     void Update()
     {
-        if (hj==null&&!brake)
+        if (hj==null&&!broken)
         {
 
             SoundManager.main.getCrunch();
             transform.SetParent(null);
-            brake = true;
+            broken = true;
         }
     }
 

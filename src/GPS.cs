@@ -25,7 +25,7 @@ public class GPS : MonoBehaviour
         Social.ReportScore(score, leaderboard, success => Debug.Log("score reported: " + success));
     }
 
-    public void showLeadreboard()
+    public void showLeaderboard()
     {
         Social.ShowLeaderboardUI();
     }

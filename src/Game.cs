@@ -98,6 +98,6 @@ public class Game : MonoBehaviour {
 
     public void showLeaderBoard()
     {
-        GPS.main.showLeadreboard();
+        GPS.main.showLeaderboard();
     }
 }

@@ -19,7 +19,7 @@ public class Player : MonoBehaviour
     public float _health = 100f;
 
     public bool Blood;
-    private int f;
+    private int bloodCount;
     private bool isDead;
     CameraMove Camera;
     Move playerMove;
@@ -132,15 +132,15 @@ public class Player : MonoBehaviour
 
                 foreach (ContactPoint2D hit in coll.contacts)
                 {
-                    if (f <= 2)
+                    if (bloodCount <= 2)
                     {
                         Vector2 point = hit.point;
-                        GameObject cb = Instantiate(BloodSpawn, new Vector3(point.x, point.y, 0), Quaternion.identity);
-                        cb.transform.parent = this.transform;
-                        f += 1;
+                        GameObject spawner = Instantiate(BloodSpawn, new Vector3(point.x, point.y, 0), Quaternion.identity);
+                        spawner.transform.parent = this.transform;
+                        bloodCount += 1;
                     }
                 }
-                f = 0;
+                bloodCount = 0;
             }
         }
     }

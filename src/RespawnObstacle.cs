@@ -29,10 +29,10 @@ public class RespawnObstacle : MonoBehaviour
     {
         if(Obstacle[obj].name == "Obstacle 2" || Obstacle[obj].name == "Saw")
         {
-            int a = 1;
+            int direction = 1;
             if(point[pos].name== "Left")
             {
-                a = -1;
+                direction = -1;
             }
 
             GameObject c = Instantiate(Obstacle[obj],
@@ -40,7 +40,7 @@ public class RespawnObstacle : MonoBehaviour
                                  Quaternion.Euler(0,0,Random.Range(0f,360f)));
             c.name = c.name.Replace("(Clone)", string.Empty);
             objs.Obstacle.Add(c);
-            c.GetComponent<Saw>().speed *= a;
+            c.GetComponent<Saw>().speed *= direction;
 
             if(Obstacle[obj].name == "Obstacle 2")
             {
