@@ -19,7 +19,7 @@ public class ADS : MonoBehaviour {
     
     void Start()
     {
-        if (UnityEngine.Advertisements.Advertisement.isSupported)
+        if (Advertisement.isSupported)
         {
             Advertisement.Initialize("YOUR_GAME_ID");
         }

@@ -63,7 +63,7 @@ public class RespawnObstacle : MonoBehaviour
                                  Quaternion.Euler(0, 0, angle));
             c.name = c.name.Replace("(Clone)", string.Empty);
 
-            objs.Obstacle.Add((c.transform.Find("obstacle3")).gameObject);
+            objs.Obstacle.Add(c.transform.Find("obstacle3").gameObject);
         }
 
         if (Obstacle[obj].name == "obstacle4")
